@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ColliderEffect : MonoBehaviour
+{
+	public virtual void DoEffect()
+	{
+	}
+}

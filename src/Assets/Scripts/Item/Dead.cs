@@ -1,0 +1,13 @@
+using UnityEngine;
+using PelbeLor;
+
+public class Dead : ColliderEffect
+{
+	public override void DoEffect()
+	{
+        Debug.Log("------------Dead------------");
+        transform.parent.gameObject.SetActive(false);
+        PelbeLor.Library.Unity.TMonoSingleton<SoundManager>.Instance.PlayCollision();
+        GameManager.Instance.DoDeadMotion();
+    }
+}

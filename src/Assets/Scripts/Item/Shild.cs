@@ -1,0 +1,13 @@
+using UnityEngine;
+using PelbeLor;
+
+public class Shild : ColliderEffect 
+{
+	public override void DoEffect()
+	{
+        Debug.Log("------------Get Shield------------");
+        transform.parent.gameObject.SetActive(false);
+        PelbeLor.Library.Unity.TMonoSingleton<SoundManager>.Instance.PlayItem();
+        GameManager.Instance.GetShield();
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using PelbeLor;
+
+public class Slow : ColliderEffect 
+{
+	public override void DoEffect()
+	{
+        Debug.Log("------------Get Slow------------");
+        transform.parent.gameObject.SetActive(false);
+        PelbeLor.Library.Unity.TMonoSingleton<SoundManager>.Instance.PlayItem();
+        GameManager.Instance.GetSlow();
+    }
+}

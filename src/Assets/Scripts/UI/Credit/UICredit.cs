@@ -1,0 +1,31 @@
+using UnityEngine;
+using PelbeLor.Library.Unity;
+
+public class UICredit : UIBase
+{
+	public void Initialize()
+	{
+	}
+
+	public void OnClickBack()
+	{
+		TMonoSingleton<UIManager>.Instance.uiBack.SetActive( false );
+		Close();
+	}
+
+	public override void Open()
+	{
+		gameObject.SetActive( true );
+		TMonoSingleton<UIManager>.Instance.uiBack.SetActive( true );
+	}
+
+	public override bool OnBackPressed()
+	{
+		if ( IsActive() )
+		{
+			OnClickBack();
+			return true;
+		}
+		return false;
+	}
+}

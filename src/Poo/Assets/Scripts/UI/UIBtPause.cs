@@ -1,0 +1,15 @@
+using UnityEngine;
+using PelbeLor.Library.Unity;
+
+public class UIBtPause : UIBase {
+
+	public void Initialize()
+	{
+	
+	}
+	
+	public void OnClickPause()
+	{
+		TMonoSingleton<GameManager>.Instance.PauseGame();
+	}
+}
