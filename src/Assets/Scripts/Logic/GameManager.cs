@@ -5,6 +5,11 @@ using System;
 
 public class GameManager : TMonoSingleton<GameManager>
 {
+    public class UISTATE
+    {
+        public const int UI_END = -1;
+    }
+
     private GameWorld m_gameWorld;
     private FingerPrint m_fingerPrint;
     private int m_coin;

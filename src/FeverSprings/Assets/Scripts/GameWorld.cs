@@ -13,6 +13,12 @@ public enum PlayerID
 	ASCETIC
 }
 
+public enum DirectionType
+{
+	HORIZONTAL_LEFT,
+	HORIZONTAL_RIGHT
+}
+
 public class GameWorld : MonoBehaviour
 {
 	public Sprite[ ] shieldSet = null;

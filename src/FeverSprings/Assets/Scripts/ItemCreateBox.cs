@@ -13,6 +13,12 @@ public enum ItemType
 	ITEM_SLOW
 }
 
+public enum ItemCreateTimerType
+{
+	COIN,
+	EFFECT
+}
+
 public class ItemCreateBox : MoveBase
 {
 	public GameObject[ ] m_item = null;

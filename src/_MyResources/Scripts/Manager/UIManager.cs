@@ -4,6 +4,10 @@ using PelbeLor.Library.Unity;
 using PelbeLor;
 
 public class UIManager : TMonoSingleton<UIManager> {
+	public class UI_STATE {
+		public const int DEAD = 2;
+	}
+
 	/// <summary>
 	///  UI들은 Awake에서 Find처리하면 안됨. Awake에서 GameObject.Find를 할 수 없음
 	///  1. 타이틀
