@@ -86,7 +86,9 @@ public class Host {
 	public bool Run(string line) {
 		var words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
-		var args = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+		float number;
+		var args = words.Skip(1).Where(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+			.Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
 		switch (words[0]) {
 			case "drag": if (args.Length == 4) { Drag(args[0], args[1], args[2], args[3]); return true; } break;
 			case "tap": if (words.Length == 2) return Tap(words[1]); break;
