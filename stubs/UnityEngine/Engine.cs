@@ -226,6 +226,8 @@ namespace UnityEngine {
 				SendTrigger(pair.Item1, pair.Item2);
 				SendTrigger(pair.Item2, pair.Item1);
 			}
+			// A collider switched off ends its contacts: switched on again, it enters anew.
+			s_contacts.RemoveWhere(pair => !IsLive(pair.Item1) || !IsLive(pair.Item2));
 		}
 
 		static void SendTrigger(Collider2D to, Collider2D other) {
