@@ -115,7 +115,7 @@ public class Host {
 		sb.AppendFormat("-- frame {0}\n", Engine.FrameCount);
 		var ui = GameObject.Find("UIMain");
 		if (ui != null) {
-			var panels = Engine.AllObjects().Where(o => o.activeInHierarchy && o.GetComponent<UIBase>() != null).Select(o => o.name);
+			var panels = Engine.AllObjects().Where(o => o.activeInHierarchy && o.GetComponent<UIBase>() != null && o.transform.IsChildOf(ui.transform)).Select(o => PathOf(o.transform, ui.transform));
 			sb.AppendLine("panels: " + string.Join(" ", panels));
 			foreach (var o in Engine.AllObjects().Where(o => o.activeInHierarchy && o.transform.IsChildOf(ui.transform))) {
 				var label = o.GetComponent<UILabel>();

@@ -18,10 +18,11 @@ public class Play {
 	}
 
 	// prefs are stored before the start, as an earlier run would have left them.
-	public static Play Start(Dictionary<string, object> prefs = null, bool unityAds = true) {
+	public static Play Start(Dictionary<string, object> prefs = null, bool unityAds = true, params string[] owned) {
 		Engine.Unload();
 		Advertisement.Reset();
 		UM_InAppPurchaseManager.ClearForTest();
+		foreach (var product in owned) UM_InAppPurchaseManager.MarkOwnedForTest(product);
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "poo-test-prefs.txt");
 		PlayerPrefs.DeleteAll();
 		foreach (var pair in prefs ?? new Dictionary<string, object>()) {
@@ -47,6 +48,15 @@ public class Play {
 	public string SpriteOf(string path) { return UI(path).GetComponent<UI2DSprite>().sprite2D.name; }
 	public bool Shown(string path) { return UI(path).gameObject.activeInHierarchy; }
 	public string Coins() { return Text("TopLeft/UICoin/LbCoin"); }
+
+	// What the service stand-ins print while the action runs.
+	public static string Printed(System.Action action) {
+		var old = System.Console.Out;
+		var printed = new StringWriter();
+		System.Console.SetOut(printed);
+		try { action(); } finally { System.Console.SetOut(old); }
+		return printed.ToString();
+	}
 
 	public void StartRound() { Host.Drag(360, 128, 460, 128); }
 

@@ -16,6 +16,7 @@ public class UIOption : UIBase
         m_lbSensitivity = transform.FindChild("LbSensitivity").GetComponent<UILabel>();
 
         UpdateSound();
+        SetSensitivityText("SENSITIVITY x" + OptionManager.Instance.Sensitivity);
         m_initialize = true;
 	}
 
