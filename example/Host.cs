@@ -1,5 +1,6 @@
 // Plays Unity's part: boots the scenes, runs frames at 60 a second, feeds typed input and prints the screen as text.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -86,14 +87,16 @@ public class Host {
 	public bool Run(string line) {
 		var words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
-		float number;
-		var args = words.Skip(1).Where(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
-			.Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+		var args = new List<float>();
+		foreach (var word in words.Skip(1)) {
+			float number;
+			if (float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) args.Add(number);
+		}
 		switch (words[0]) {
-			case "drag": if (args.Length == 4) { Drag(args[0], args[1], args[2], args[3]); return true; } break;
+			case "drag": if (args.Count == 4) { Drag(args[0], args[1], args[2], args[3]); return true; } break;
 			case "tap": if (words.Length == 2) return Tap(words[1]); break;
 			case "back": Back(); return true;
-			case "wait": if (args.Length == 1) { Wait(args[0]); return true; } break;
+			case "wait": if (args.Count == 1) { Wait(args[0]); return true; } break;
 			case "pause": Pause(true); return true;
 			case "resume": Pause(false); return true;
 			case "show": m_out.Write(Show()); return true;

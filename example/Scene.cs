@@ -190,7 +190,7 @@ public static class Scene {
 		Image(title, "Poo");
 
 		var menu = Panel<UIMenu>(ui, "Center/UIMenu");
-		foreach (var name in new[] { "BtStore", "BtRanking", "BtSetting", "BtMore", "BtNoAds" }) Make(name, menu, typeof(UIButton));
+		Make("BtNoAds", menu, typeof(UIButton));
 
 		var result = Panel<UIResult>(ui, "Center/UIResult");
 		foreach (var name in new[] { "LbScore", "LbGetCoins", "LbBest" }) Label(result, name, "");
@@ -220,7 +220,7 @@ public static class Scene {
 		Make("BtNo", exit, typeof(UIButton));
 
 		Panel<UIGameCenter>(ui, "Center/UIGameCenter");
-		Label(Panel<UICredit>(ui, "Center/UICredit", false), "LbCredit", "CREDIT");
+		Panel<UICredit>(ui, "Center/UICredit", false);
 	}
 
 	static readonly string[] s_coinItems = { "NO ADS", "COIN INFINITY", "NO ADS + COIN INFINITY", "VIDEO +500 COINS" };

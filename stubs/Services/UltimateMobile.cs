@@ -79,7 +79,6 @@ public static class GoogleMobileAd {
 
 public class UM_AdManager : SA_Singleton<UM_AdManager> {
 	int m_nextId = 1;
-	public bool IsInterstitialLoaded;
 
 	public void Init() { print("Init"); }
 
@@ -99,14 +98,12 @@ public class UM_AdManager : SA_Singleton<UM_AdManager> {
 
 	public void LoadInterstiticalAd() {
 		print("LoadInterstiticalAd");
-		IsInterstitialLoaded = true;
 		GoogleMobileAd.controller.dispatch("on_interstitial_ad_loaded");
 	}
 
 	// Shown, then closed by the player.
 	public void ShowInterstiticalAd() {
 		print("ShowInterstiticalAd");
-		IsInterstitialLoaded = false;
 		GoogleMobileAd.controller.dispatch("on_interstitial_ad_closed");
 	}
 

@@ -58,7 +58,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform { get { return m_transform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy {
 			get { return m_activeSelf && !m_destroyed && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy); }
@@ -116,7 +115,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
 		public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 		public bool CompareTag(string t) { return m_gameObject.tag == t; }
 		public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
