@@ -245,8 +245,8 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void TheGameCenterShowsLeaderboardsAndAchievements() {
-		var play = Play.Start();
+	public void TheGameCenterShowsLeaderboardsAndAchievementsAndASignInSurvivesTheQuit() {
+		var play = Play.Start(Prefs("GooglePlayTry", 1));
 		play.Host.Tap("UIMenu.OnClickRanking");
 		Assert.True(play.Shown("Center/UIGameCenter"));
 		var printed = Play.Printed(() => { play.Host.Tap("UIGameCenter.OnClickLeaderboards"); play.Host.Tap("UIGameCenter.OnClickAchievements"); });
@@ -254,6 +254,8 @@ public class MenuTests {
 		Assert.Contains("ShowAchievementsUI", printed);
 		play.Host.Tap("UIGameCenter.OnClickBack");
 		Assert.False(play.Shown("Center/UIGameCenter"));
+		Engine.SendApplicationQuit();
+		Assert.Contains("[UM_GameServiceManager] Connect", Play.Printed(play.Restart));
 	}
 
 	[Fact]

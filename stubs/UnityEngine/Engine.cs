@@ -45,7 +45,8 @@ namespace UnityEngine {
 		}
 
 		public static void SendApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
-		public static void SendApplicationQuit() { Broadcast("OnApplicationQuit"); DestroyPending(); }
+		// Unity writes PlayerPrefs to disk when the application quits.
+		public static void SendApplicationQuit() { Broadcast("OnApplicationQuit"); DestroyPending(); PlayerPrefs.Save(); }
 
 		// A restart: every object goes, PlayerPrefs stay.
 		public static void Unload() {
