@@ -76,6 +76,20 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void OfflineTheMiddleBannerIsAskedForOnceEachTimeThePauseOpens() {
+		UM_AdManager.Offline = true;
+		try {
+			var play = Play.Start();
+			play.StartRound();
+			play.WaitStart();
+			foreach (var time in new[] { 1, 2 }) {
+				var printed = Play.Printed(() => { play.Host.Back(); play.Host.Wait(1f); play.Host.Back(); });
+				Assert.Equal(1, printed.Split('\n').Count(l => l.Contains("MEDIUM_RECTANGLE")));
+			}
+		} finally { UM_AdManager.Offline = false; }
+	}
+
+	[Fact]
 	public void ThePooTabBuysAndSelectsACharacterOrOpensTheCoinTab() {
 		var play = Play.Start(Play.Coins(300));
 		play.Host.Tap("UIMenu.OnClickStore");

@@ -1,5 +1,6 @@
 // Stand-in for the Ultimate Mobile plug-in (AdMob banners and interstitials, Google Play game services,
-// sharing, rate-us popup, analytics): prints each call; sign-in and ad loads succeed at once.
+// sharing, rate-us popup, analytics): prints each call; sign-in and ad loads succeed at once,
+// banner loads fail a frame later when a test sets it offline.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -79,15 +80,27 @@ public static class GoogleMobileAd {
 
 public class UM_AdManager : SA_Singleton<UM_AdManager> {
 	int m_nextId = 1;
+	readonly List<EventHandlerFunction> m_failedLoads = new List<EventHandlerFunction>();
+
+	// Set by a test: the device is offline, and each banner load fails on the next frame.
+	public static bool Offline;
 
 	public void Init() { print("Init"); }
+
+	void Update() {
+		var failed = m_failedLoads.ToArray();
+		m_failedLoads.Clear();
+		foreach (var onFailed in failed) onFailed();
+	}
 
 	public int CreateAdBanner(TextAnchor anchor, GADBannerSize size, bool show, EventHandlerFunction onLoaded, EventHandlerFunction onFailed) {
 		var banner = new GoogleMobileAdBanner(m_nextId++, anchor);
 		GoogleMobileAd.controller.m_banners[banner.id] = banner;
 		print("CreateAdBanner " + banner.id + " " + size + " " + anchor + (show ? " shown" : ""));
 		banner.IsOnScreen = show;
-		if (onLoaded != null) onLoaded();
+		banner.IsLoaded = !Offline;
+		if (Offline) { if (onFailed != null) m_failedLoads.Add(onFailed); }
+		else if (onLoaded != null) onLoaded();
 		return banner.id;
 	}
 

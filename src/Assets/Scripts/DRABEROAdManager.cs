@@ -196,7 +196,7 @@ public class DRABEROAdManager : TMonoSingleton<DRABEROAdManager> {
     
     // Admob MiddleBanner 로드 실패 (Delegate)
     public void OnAdMobMiddleBannerLoadFailed() {
-        LoadAdMobMiddleBanner();
+        m_adMobMiddleBannerId = 0;
     }
     
     // AdMob MiddleBanner 보여주기 (순서대로 보여주기)

@@ -40,6 +40,7 @@ namespace PelbeLor
 
 		public void Logout() {
 			SA_Singleton<UM_GameServiceManager>.instance.Disconnect();
+			m_isConnected = false;
 			if(Application.platform != RuntimePlatform.IPhonePlayer) {
 				SA_Singleton<GooglePlusAPI>.instance.ClearDefaultAccount();
 			}
