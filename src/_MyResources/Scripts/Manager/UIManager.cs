@@ -169,7 +169,7 @@ public class UIManager : TMonoSingleton<UIManager> {
 		if(GameManager.Instance.GetCurrentScore() >= 3f) {
 			DRABEROAdManager.Instance.ShowAdMobInterstisial(false);
 		}
-		m_uiState = -1;
+		m_uiState = GameManager.UISTATE.UI_END;
 		m_uiNotice.End();
 		m_uiItem.InitItemState();
 		m_uiResult.NewRecord(newRecord);
@@ -306,7 +306,7 @@ public class UIManager : TMonoSingleton<UIManager> {
 	}
 
 	public void OnBackPressed () {
-		if( m_uiState == 2 )
+		if( m_uiState == UI_STATE.DEAD )
 			return;
 
 		for(int ii = 0, max = m_uiList.Count; ii < max; ii++) {
@@ -347,7 +347,7 @@ public class UIManager : TMonoSingleton<UIManager> {
 				m_uiState = 0;
 				return;
 			} else if(type == 1) {
-				if(m_uiState == -1)
+				if(m_uiState == GameManager.UISTATE.UI_END)
 					return;
 
 				if(Mathf.Abs(m_startPos.x - pos.x) > 0.1f || Mathf.Abs(m_startPos.y - pos.y) > 0.1f) {
