@@ -9,7 +9,7 @@ public class Player : MoveBase
 {
 	public Sprite deadPoo = null;
 
-	private float m_isPower = 0;
+	private float m_powerTime = 0;
 
 	private float m_itemTimeRate = 0;
 
@@ -72,19 +72,19 @@ public class Player : MoveBase
 		// 끝
 
 		// 파워 변신이면??
-		if ( m_isPower > 0 )
+		if ( m_powerTime > 0 )
 		{
 			// 파워 변신 똥
 			PowerPoo();
 
 			// 시간
-			m_isPower -= Time.deltaTime;
+			m_powerTime -= Time.deltaTime;
 
 			// 아이템 시간 골드바 구현
-			TMonoSingleton<GameManager>.Instance.SetItemTimer( m_isPower );
+			TMonoSingleton<GameManager>.Instance.SetItemTimer( m_powerTime );
 
 			// 변신 끝
-			if ( m_isPower <= 0 )
+			if ( m_powerTime <= 0 )
 			{
 				LostPower();
 			}
@@ -107,7 +107,7 @@ public class Player : MoveBase
 	{
 		GameSize();
 
-		m_isPower = 0;
+		m_powerTime = 0;
 
 		// 문서에 의해 버프 아이템 시간이 max 10초 이므로 기본 3초로 설정해놓음
 		ItemTime();
@@ -168,7 +168,7 @@ public class Player : MoveBase
 			// 득점 대상
 			if ( collider.CompareTag( "Dead" ) )
 			{
-				if ( m_isPower > 0 )
+				if ( m_powerTime > 0 )
 				{
 					int rate = GetRate( collider );
 					gameObject.AddComponent<Coin>().IncreaseCoin( 1 * rate );
@@ -214,7 +214,7 @@ public class Player : MoveBase
 	// 파워 변신 중일 때
 	private void ChangeColor()
 	{
-		int rate = ( (int)( m_isPower * 10 % 2 ) == 0 ? 1 : 2 );
+		int rate = ( (int)( m_powerTime * 10 % 2 ) == 0 ? 1 : 2 );
 		gameObject.GetComponent<SpriteRenderer>().color = new Color( 0.5f * rate ,
 			0.5f * rate ,
 			0.5f * rate ,
@@ -244,7 +244,7 @@ public class Player : MoveBase
 	private void PowerPoo()
 	{
 		// 파워 변신 끝나기 직전인 경우
-		if ( m_isPower <= 0.5f )
+		if ( m_powerTime <= 0.5f )
 		{
 			// 점점 작아짐
 			ChangeScale( -1.4f * Time.deltaTime );
@@ -271,7 +271,7 @@ public class Player : MoveBase
 	// 파워 변신 끝
 	private void LostPower()
 	{
-		m_isPower = 0;
+		m_powerTime = 0;
 
 		// 컬러 원래대로
 		gameObject.GetComponent<SpriteRenderer>().color = new Color( 1,1,1,1 );
@@ -286,16 +286,16 @@ public class Player : MoveBase
 	// 파워 타임 설정
 	public void SetPowerTime()
 	{
-		if ( m_isPower > 0 )
+		if ( m_powerTime > 0 )
 		{
 			// 겹치면 그대로 이어줌
-			m_isPower = m_isPower + ( 3f * m_itemTimeRate );
+			m_powerTime = m_powerTime + ( 3f * m_itemTimeRate );
 		}
 
 		// 처음 버프
 		else
 		{
-			m_isPower = m_isPower + ( 3f * m_itemTimeRate );
+			m_powerTime = m_powerTime + ( 3f * m_itemTimeRate );
 		}
 	}
 

@@ -25,11 +25,11 @@ public class GameManager : TMonoSingleton<GameManager>
     private string m_bestScoreKey = "bestScoreKey";
     private string m_playerIdKey = "playerIdKey";
     private string m_buyPooIdKey = "buyPooIdKey";
-    private string m_isVideoAdKey = "isVideoAdKey";
+    private string m_videoAdTimeKey = "isVideoAdKey";
     private string m_itemStateKey = "itemStateKey";
 
     private string m_buyPooId;
-    private string m_isVideoAd; 
+    private string m_videoAdTime; 
     private int m_itemState ;
 
     private SpriteRenderer m_bgLeft;
@@ -58,10 +58,10 @@ public class GameManager : TMonoSingleton<GameManager>
         else
             m_playerId = 0;
 
-        if (PlayerPrefs.HasKey(m_isVideoAdKey))
-            m_isVideoAd = PlayerPrefs.GetString(m_isVideoAdKey);
+        if (PlayerPrefs.HasKey(m_videoAdTimeKey))
+            m_videoAdTime = PlayerPrefs.GetString(m_videoAdTimeKey);
         else
-            m_isVideoAd = "1-1-1-1-1-1";
+            m_videoAdTime = "1-1-1-1-1-1";
 
         if (PlayerPrefs.HasKey(m_itemStateKey))
             m_itemState = PlayerPrefs.GetInt(m_itemStateKey);
@@ -192,7 +192,7 @@ public class GameManager : TMonoSingleton<GameManager>
         PlayerPrefs.SetInt(m_playerIdKey, m_playerId);
         PlayerPrefs.SetString(m_buyPooIdKey, m_buyPooId);
         PlayerPrefs.SetFloat(m_bestScoreKey, m_bestScore);
-        PlayerPrefs.SetString(m_isVideoAdKey, m_isVideoAd);
+        PlayerPrefs.SetString(m_videoAdTimeKey, m_videoAdTime);
         PlayerPrefs.SetInt(m_itemStateKey, m_itemState);
         PlayerPrefs.Save();
     }
@@ -449,19 +449,19 @@ public class GameManager : TMonoSingleton<GameManager>
 
     public string GetVideoAdTime()
     {
-        return m_isVideoAd;
+        return m_videoAdTime;
     }
 
     public void SetVideoAdTime()
     {
         DateTime date = DateTime.Now.AddHours(2);
-        m_isVideoAd = date.ToString("yyyy-MM-dd-HH-mm-ss");
+        m_videoAdTime = date.ToString("yyyy-MM-dd-HH-mm-ss");
         SaveVideoTime();
     }
 
     void SaveVideoTime()
     {
-        PlayerPrefs.SetString(m_isVideoAdKey, m_isVideoAd);
+        PlayerPrefs.SetString(m_videoAdTimeKey, m_videoAdTime);
         PlayerPrefs.Save();
     }
 
@@ -469,7 +469,7 @@ public class GameManager : TMonoSingleton<GameManager>
     {
         Debug.Log("IsVideoAdTimeReady()");
         DateTime currentDate = DateTime.Now;
-        string[] DateNum = m_isVideoAd.Split('-');
+        string[] DateNum = m_videoAdTime.Split('-');
         int year     = int.Parse(DateNum[0]);
         int month    = int.Parse(DateNum[1]);
         int day      = int.Parse(DateNum[2]);
@@ -480,7 +480,7 @@ public class GameManager : TMonoSingleton<GameManager>
         bool flag = (DateTime.Compare(currentDate, saveDate) >= 0)? true : false;
 
         if (flag)
-            m_isVideoAd = "1-1-1-1-1-1";
+            m_videoAdTime = "1-1-1-1-1-1";
 
         return flag;
     }
