@@ -95,7 +95,7 @@ public class DRABEROAdManager : TMonoSingleton<DRABEROAdManager> {
     }
     
     public void CheckNoAds() {
-        if (TMonoSingleton<PurchaseManager>.Instance.IsNoAdsPurchased()) {
+        if (PurchaseManager.Instance.IsNoAdsPurchased()) {
             ActivateNoAds();
         }
     }

@@ -41,7 +41,7 @@ namespace PelbeLor {
 
 		private void OnPurchaseResult(string productId, bool isSuccess) {
 			if (isSuccess && productId == m_noAdsProductId) {
-				TMonoSingleton<DRABEROAdManager>.Instance.OnNoAdsPurchase();
+				DRABEROAdManager.Instance.OnNoAdsPurchase();
 			}
 
 			PurchaseCallback callback;

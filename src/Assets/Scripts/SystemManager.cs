@@ -55,7 +55,7 @@ public class SystemManager : TMonoSingleton<SystemManager> {
                 // 0.2초 동안은 키 입력을 받지 않게 설정
                 delayTime = DateTime.UtcNow.AddSeconds(0.2f);
                 
-                if (!TMonoSingleton<DRABEROAdManager>.Instance.OnBackPressed()) {
+                if (!DRABEROAdManager.Instance.OnBackPressed()) {
                     if (m_onBackPressCallback != null) {
                         foreach (var callback in m_onBackPressCallback) {
                             callback();

@@ -66,7 +66,7 @@ public class Pipe : MoveBase ,PelbeLor.Library.IObjectPool
 	{
 		if ( IsSlow )
 		{
-			float slowTime = PelbeLor.Library.Unity.TMonoSingleton<GameManager>.Instance.GetSlowTime();
+			float slowTime = GameManager.Instance.GetSlowTime();
 
 			if ( slowTime > 0 )
 			{

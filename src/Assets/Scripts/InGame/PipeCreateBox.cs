@@ -102,7 +102,7 @@ public class PipeCreateBox : MoveBase
 		if ( m_slowTime > 0 )
 		{
 			m_slowTime -= Time.deltaTime;
-			TMonoSingleton<GameManager>.Instance.SetItemTimer( m_slowTime );
+			GameManager.Instance.SetItemTimer( m_slowTime );
 
 			if ( m_slowTime < 0 )
 			{
@@ -128,13 +128,13 @@ public class PipeCreateBox : MoveBase
 		}
 
 		// 난이도 x 배율 조절로 파이프 생성시간 조절
-		float currentScore = TMonoSingleton<GameManager>.Instance.GetCurrentScore();
+		float currentScore = GameManager.Instance.GetCurrentScore();
 		timer.kHitTime = hitTime - ( ( currentScore > 60 ? 1 : currentScore/60 ) * 2f / 3f);
 	}
 
 	private void CreateEnemy( int key )
 	{
-		TMonoSingleton<UIManager>.Instance.SetStart();
+		UIManager.Instance.SetStart();
 
 		m_pipePool[key].PopObject();
 	}
@@ -162,7 +162,7 @@ public class PipeCreateBox : MoveBase
 		Vector3 pos = transform.position;
 
 		// 유저의 x포지션 값을 얻어와 대입
-		pos.x = TMonoSingleton<GameManager>.Instance.GetPlayerPosition();
+		pos.x = GameManager.Instance.GetPlayerPosition();
 		pos.y = CameraHeight * 1.5f;
 
 		transform.position = pos;

@@ -46,7 +46,7 @@ public class Player : MoveBase
 	// Update is called once per frame
 	private void Update()
 	{
-		if ( !TMonoSingleton<UIManager>.Instance.IsStart() )
+		if ( !UIManager.Instance.IsStart() )
 		{
 			// 땅 아래로 간다.
 			ChangePositionY();
@@ -64,7 +64,7 @@ public class Player : MoveBase
 			{
 				Time.timeScale = 1f;				// 자기 자신의 Time 값 초기화
 
-				TMonoSingleton<GameManager>.Instance.FinshGame();
+				GameManager.Instance.FinshGame();
 			}
 			return;
 		}
@@ -81,7 +81,7 @@ public class Player : MoveBase
 			m_powerTime -= Time.deltaTime;
 
 			// 아이템 시간 골드바 구현
-			TMonoSingleton<GameManager>.Instance.SetItemTimer( m_powerTime );
+			GameManager.Instance.SetItemTimer( m_powerTime );
 
 			// 변신 끝
 			if ( m_powerTime <= 0 )
@@ -96,7 +96,7 @@ public class Player : MoveBase
 	/// </summary>
 	public override void InitPosition()
 	{
-		float xPos = TMonoSingleton<GameManager>.Instance.FingerPrintPosX();
+		float xPos = GameManager.Instance.FingerPrintPosX();
 		transform.position = new Vector3( xPos,0,-2 );
 	}
 
@@ -150,7 +150,7 @@ public class Player : MoveBase
 
 	private int GetRate( Collider2D collider )
 	{
-		int rate = TMonoSingleton<GameManager>.Instance.GetGetCoinRate();
+		int rate = GameManager.Instance.GetGetCoinRate();
 		if ( collider.name == "Pipe" )
 			rate *= collider.transform.parent.GetComponent<Pipe>().Coin;
 		else
@@ -175,27 +175,27 @@ public class Player : MoveBase
 
 					Destroy( gameObject.GetComponent<Coin>() );
 
-					TMonoSingleton<UIManager>.Instance.NoticeGetCoins( ( 1 * rate ) , collider.name );
-					TMonoSingleton<SoundManager>.Instance.PlayCoin();
+					UIManager.Instance.NoticeGetCoins( ( 1 * rate ) , collider.name );
+					SoundManager.Instance.PlayCoin();
 					collider.transform.parent.gameObject.SetActive( false );
-					TMonoSingleton<GameManager>.Instance.DestroyCoin( collider );
+					GameManager.Instance.DestroyCoin( collider );
 				}
 				else
 				{
-					TMonoSingleton<GameManager>.Instance.DestroyEnemy( collider );
-					TMonoSingleton<SoundManager>.Instance.PlayCollision();
+					GameManager.Instance.DestroyEnemy( collider );
+					SoundManager.Instance.PlayCollision();
 
 					// 쉴드가 있는 경우
 					if ( transform.childCount > 0 )
 					{
 						// 쉴드 소멸
-						TMonoSingleton<GameManager>.Instance.DestroyShield();
+						GameManager.Instance.DestroyShield();
 
 						// 적 없애기
 						collider.transform.parent.gameObject.SetActive( false );
 
-						TMonoSingleton<GameManager>.Instance.ItemShieldDecrease();
-						TMonoSingleton<SoundManager>.Instance.PlayDestroyShield();
+						GameManager.Instance.ItemShieldDecrease();
+						SoundManager.Instance.PlayDestroyShield();
 					}
 					else
 					{

@@ -96,7 +96,7 @@ public class Warning : MoveBase, PelbeLor.Library.IObjectPool
 	{
 		if ( !m_first )
 		{
-			float xPos = TMonoSingleton<GameManager>.Instance.GetPlayerPosition();
+			float xPos = GameManager.Instance.GetPlayerPosition();
 
 			if ( xPos > 0 )
 			{

@@ -11,7 +11,7 @@ public class Coin : ColliderEffect
         GameManager.Instance.DestroyCoin(this.collider2D);
 
         transform.parent.gameObject.SetActive(false);
-        PelbeLor.Library.Unity.TMonoSingleton<SoundManager>.Instance.PlayCoin();
+        SoundManager.Instance.PlayCoin();
         int rate = GameManager.Instance.GetGetCoinRate();
         IncreaseCoin(1 * rate * coin);
         UIManager.Instance.NoticeGetCoins(1 * rate * coin, this.gameObject.name);

@@ -7,7 +7,7 @@ public class Dead : ColliderEffect
 	{
         Debug.Log("------------Dead------------");
         transform.parent.gameObject.SetActive(false);
-        PelbeLor.Library.Unity.TMonoSingleton<SoundManager>.Instance.PlayCollision();
+        SoundManager.Instance.PlayCollision();
         GameManager.Instance.DoDeadMotion();
     }
 }

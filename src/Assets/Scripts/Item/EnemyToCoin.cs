@@ -7,7 +7,7 @@ public class EnemyToCoin : ColliderEffect
 	{
 		Debug.Log ("------------Get Enemy To Coin------------");
         transform.parent.gameObject.SetActive(false); //collider가 떼어지지 않고 움직일 수 있으니 false시킨다.
-        PelbeLor.Library.Unity.TMonoSingleton<SoundManager>.Instance.PlayItem();
+        SoundManager.Instance.PlayItem();
         GameManager.Instance.GetEnemyToCoin();
     }
 }

@@ -7,7 +7,7 @@ public class Power : ColliderEffect
 	{
         Debug.Log("------------Get Power------------");
         transform.parent.gameObject.SetActive(false);
-        PelbeLor.Library.Unity.TMonoSingleton<SoundManager>.Instance.PlayItem();
+        SoundManager.Instance.PlayItem();
         GameManager.Instance.GetPower();
     }
 }

@@ -7,7 +7,7 @@ public class Shild : ColliderEffect
 	{
         Debug.Log("------------Get Shield------------");
         transform.parent.gameObject.SetActive(false);
-        PelbeLor.Library.Unity.TMonoSingleton<SoundManager>.Instance.PlayItem();
+        SoundManager.Instance.PlayItem();
         GameManager.Instance.GetShield();
     }
 }

@@ -7,7 +7,7 @@ public class Slow : ColliderEffect
 	{
         Debug.Log("------------Get Slow------------");
         transform.parent.gameObject.SetActive(false);
-        PelbeLor.Library.Unity.TMonoSingleton<SoundManager>.Instance.PlayItem();
+        SoundManager.Instance.PlayItem();
         GameManager.Instance.GetSlow();
     }
 }

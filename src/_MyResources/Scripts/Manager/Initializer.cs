@@ -51,21 +51,21 @@ namespace PelbeLor {
 				GoogleAnalytics.StartTracking();
 			}
 			if(UseGameService) {
-				TMonoSingleton<GameServiceManager>.Create();
+				GameServiceManager.Create();
 			}
 		}
 
 		private void initDefaultManager() {
-			TMonoSingleton<PurchaseManager>.Create();
-			TMonoSingleton<SystemManager>.Create();			// 시스템매니저 초기화
-			TMonoSingleton<OptionManager>.Create();			// 환경설정 매니저 초기화
-			TMonoSingleton<ShareManager>.Create();
-			TMonoSingleton<TouchManager>.Create ();
+			PurchaseManager.Create();
+			SystemManager.Create();			// 시스템매니저 초기화
+			OptionManager.Create();			// 환경설정 매니저 초기화
+			ShareManager.Create();
+			TouchManager.Create();
 		}
 
 		private void initAd() {
-			TMonoSingleton<DRABEROAdManager>.Create();
-			DRABEROAdManager adMgr = TMonoSingleton<DRABEROAdManager>.Instance;
+			DRABEROAdManager.Create();
+			DRABEROAdManager adMgr = DRABEROAdManager.Instance;
 			if (UseGoogleAdmob) {
 				adMgr.InitAdMob();
 			}
@@ -87,10 +87,10 @@ namespace PelbeLor {
 		private void initPurchase() {
 			switch (Application.platform) {
 			case RuntimePlatform.Android :
-				TMonoSingleton<PurchaseManager>.Instance.InitBasicProduct(AndroidNoAdProductId, AndroidDonationProductId);
+				PurchaseManager.Instance.InitBasicProduct(AndroidNoAdProductId, AndroidDonationProductId);
 				break;
 			case RuntimePlatform.IPhonePlayer :
-				TMonoSingleton<PurchaseManager>.Instance.InitBasicProduct(IosNoAdProductId, IosDonationProductId);
+				PurchaseManager.Instance.InitBasicProduct(IosNoAdProductId, IosDonationProductId);
 				break;
 			}
 		}

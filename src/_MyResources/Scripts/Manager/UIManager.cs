@@ -91,8 +91,8 @@ public class UIManager : TMonoSingleton<UIManager> {
 
 		m_uiState = 0;
 
-		TMonoSingleton<SystemManager>.Instance.SetOnBackPressCallback(OnBackPressed);
-		TMonoSingleton<SystemManager>.Instance.SetOnApplicationPauseCallback(OnApplicationPauseCallback); 
+		SystemManager.Instance.SetOnBackPressCallback(OnBackPressed);
+		SystemManager.Instance.SetOnApplicationPauseCallback(OnApplicationPauseCallback); 
 		TouchUtility.SetCallback("ControlBar", MoveBtnClick, 0);
 		if (PurchaseManager.Instance.IsNoAdsPurchased() || PurchaseManager.Instance.IsProductPurchased("noadscoininfinity")) {
 			DRABEROAdManager.Instance.ActivateNoAds();

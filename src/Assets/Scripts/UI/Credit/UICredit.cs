@@ -9,14 +9,14 @@ public class UICredit : UIBase
 
 	public void OnClickBack()
 	{
-		TMonoSingleton<UIManager>.Instance.uiBack.SetActive( false );
+		UIManager.Instance.uiBack.SetActive( false );
 		Close();
 	}
 
 	public override void Open()
 	{
 		gameObject.SetActive( true );
-		TMonoSingleton<UIManager>.Instance.uiBack.SetActive( true );
+		UIManager.Instance.uiBack.SetActive( true );
 	}
 
 	public override bool OnBackPressed()

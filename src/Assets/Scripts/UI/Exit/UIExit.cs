@@ -21,28 +21,28 @@ public class UIExit : UIBase
 		m_btYes.UpdateColor( true ,true );
 		m_btNo.UpdateColor( true , true );
 
-		TMonoSingleton<PelbeLor.DRABEROAdManager>.Instance.ShowAdMobMiddleBanner();
-		TMonoSingleton<PelbeLor.TouchManager>.Instance.isTouchEnabled = false;
+		PelbeLor.DRABEROAdManager.Instance.ShowAdMobMiddleBanner();
+		PelbeLor.TouchManager.Instance.isTouchEnabled = false;
 	}
 
 	public override void Close()
 	{
-        TMonoSingleton<PelbeLor.TouchManager>.Instance.isTouchEnabled = true;
-		TMonoSingleton<PelbeLor.DRABEROAdManager>.Instance.HideAdMobMiddleBanner();
+        PelbeLor.TouchManager.Instance.isTouchEnabled = true;
+		PelbeLor.DRABEROAdManager.Instance.HideAdMobMiddleBanner();
 		// 상속받은 닫는 함수
 		base.gameObject.SetActive( false );
 	}
 
 	public void OnClickBtYes()
 	{
-		TMonoSingleton<GameManager>.Instance.SaveAll();
+		GameManager.Instance.SaveAll();
 		Application.Quit();
 	}
 
 	public void OnClickBtNo()
 	{
 		Close();
-		TMonoSingleton<PelbeLor.DRABEROAdManager>.Instance.HideAdMobMiddleBanner();
+		PelbeLor.DRABEROAdManager.Instance.HideAdMobMiddleBanner();
 	}
 
 	public override bool OnBackPressed()

@@ -10,6 +10,6 @@ public class UIBtPause : UIBase {
 	
 	public void OnClickPause()
 	{
-		TMonoSingleton<GameManager>.Instance.PauseGame();
+		GameManager.Instance.PauseGame();
 	}
 }

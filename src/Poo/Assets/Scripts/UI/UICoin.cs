@@ -20,7 +20,7 @@ public class UICoin : UIBase {
 
 	public void SetCoins(int coins)
 	{
-		if (TMonoSingleton<PurchaseManager>.Instance.IsProductPurchased("coininfinity") || TMonoSingleton<PurchaseManager>.Instance.IsProductPurchased("noadscoininfinity"))
+		if (PurchaseManager.Instance.IsProductPurchased("coininfinity") || PurchaseManager.Instance.IsProductPurchased("noadscoininfinity"))
 			m_LbCoin.text = "Infinity";
 		else
 			m_LbCoin.text = coins.ToString();
@@ -29,16 +29,16 @@ public class UICoin : UIBase {
 
 	public void OnClickAddCoin()
 	{
-		TMonoSingleton<UIManager>.Instance.Store(false);
+		UIManager.Instance.Store(false);
 	}
 
 	public void UpdateBtAddCoin()
 	{
-		if (TMonoSingleton<PurchaseManager>.Instance.IsProductPurchased("coininfinity") || TMonoSingleton<PurchaseManager>.Instance.IsProductPurchased("noadscoininfinity"))
+		if (PurchaseManager.Instance.IsProductPurchased("coininfinity") || PurchaseManager.Instance.IsProductPurchased("noadscoininfinity"))
 			m_btAddCoin.gameObject.SetActive (false);
 		else
 		{			
-			if (TMonoSingleton<UIManager>.Instance.m_uiState == GameManager.UISTATE.UI_END)
+			if (UIManager.Instance.m_uiState == GameManager.UISTATE.UI_END)
 			{
 				m_btAddCoin.gameObject.SetActive (false);
 			}

@@ -82,8 +82,8 @@ public class UIStore : UIBase
 
 
 
-		TMonoSingleton<PurchaseManager>.Instance.SetPurchaseCallback("coininfinity", new PurchaseCallback(OnPurchaseCoinInfinity));
-		TMonoSingleton<PurchaseManager>.Instance.SetPurchaseCallback("noadscoininfinity", new PurchaseCallback(OnPurchaseNoAdsCoinInfinity));
+		PurchaseManager.Instance.SetPurchaseCallback("coininfinity", new PurchaseCallback(OnPurchaseCoinInfinity));
+		PurchaseManager.Instance.SetPurchaseCallback("noadscoininfinity", new PurchaseCallback(OnPurchaseNoAdsCoinInfinity));
 	}
 
 	public void OnClickPoo()
@@ -108,12 +108,12 @@ public class UIStore : UIBase
 	public override void Open()
 	{		
 		gameObject.SetActive (true);
-		TMonoSingleton<TouchManager>.Instance.isTouchEnabled = false;
+		TouchManager.Instance.isTouchEnabled = false;
 	}
 
 	public override void Close()
 	{
-		TMonoSingleton<TouchManager>.Instance.isTouchEnabled = true;
+		TouchManager.Instance.isTouchEnabled = true;
 		gameObject.SetActive (false);				
 	}
 
@@ -208,34 +208,34 @@ public class UIStore : UIBase
 	public void OnClickItemCoin0()
 	{
 		Debug.Log ("NoAds >> price $ 0.99");
-		TMonoSingleton<PurchaseManager>.Instance.PurchaseNoAds();
+		PurchaseManager.Instance.PurchaseNoAds();
 		SetButtonImage ();
 	}
 	public void OnClickItemCoin1()
 	{
 		Debug.Log ("CoinInfinity >> price $ 1.99");
-		TMonoSingleton<PurchaseManager>.Instance.Purchase ("coininfinity");		
+		PurchaseManager.Instance.Purchase ("coininfinity");		
 		SetButtonImage ();
 	}
 	public void OnClickItemCoin2()
 	{	
 		Debug.Log ("NoAds + CoinInfinity >> price $ 2.49");
-		TMonoSingleton<PurchaseManager>.Instance.Purchase ("noadscoininfinity");		
+		PurchaseManager.Instance.Purchase ("noadscoininfinity");		
 		SetButtonImage ();
 	}
 	public void OnClickItemCoin3()
 	{	
-		Debug.Log ("Clicked. Watch Video(Ads) : " + TMonoSingleton<DRABEROAdManager>.Instance.IsUnityAdsReady("rewardedVideoZone"));
-		if (TMonoSingleton<DRABEROAdManager>.Instance.IsUnityAdsReady ("rewardedVideoZone")) {			
+		Debug.Log ("Clicked. Watch Video(Ads) : " + DRABEROAdManager.Instance.IsUnityAdsReady("rewardedVideoZone"));
+		if (DRABEROAdManager.Instance.IsUnityAdsReady ("rewardedVideoZone")) {			
 			Debug.Log("success video");
 			var options = new ShowOptions { pause = true, resultCallback = result => {					
 				base.gameObject.AddComponent<Coin>().IncreaseCoin(500);
 				Destroy(base.gameObject.GetComponent<Coin>());
-				TMonoSingleton<GameManager>.Instance.SaveCurrentCoin();
-				TMonoSingleton<GameManager>.Instance.SetGetCoin();
-				TMonoSingleton<GameManager>.Instance.SetVideoAdTime();
+				GameManager.Instance.SaveCurrentCoin();
+				GameManager.Instance.SetGetCoin();
+				GameManager.Instance.SetVideoAdTime();
 			}};
-			TMonoSingleton<DRABEROAdManager>.Instance.ShowUnityAds("rewardedVideoZone", options);		
+			DRABEROAdManager.Instance.ShowUnityAds("rewardedVideoZone", options);		
 		}
 	  
 		SetButtonImage ();		
@@ -253,7 +253,7 @@ public class UIStore : UIBase
 	void GetPlayPooId()
 	{
 		if (m_isPoo) {
-			int playerId = TMonoSingleton<GameManager>.Instance.GetPlayerId ();
+			int playerId = GameManager.Instance.GetPlayerId ();
 
 			for (int i = 0, count = m_itemList.Count; i < count; ++i) {
 
@@ -316,24 +316,24 @@ public class UIStore : UIBase
 			}
 		}
 		
-		TMonoSingleton<GameManager>.Instance.SetPlayerId (pooId);
-		TMonoSingleton<UIManager>.Instance.SetTitleDraw (pooId);
-		TMonoSingleton<GameManager>.Instance.SelectPoo(pooId);
+		GameManager.Instance.SetPlayerId (pooId);
+		UIManager.Instance.SetTitleDraw (pooId);
+		GameManager.Instance.SelectPoo(pooId);
 	}
 
 	bool BuyPoo(char pooId, int price)
 	{
-		int playerCoin = TMonoSingleton<GameManager>.Instance.GetAmountCoins ();
-		if (TMonoSingleton<PurchaseManager>.Instance.IsProductPurchased ("coininfinity") || TMonoSingleton<PurchaseManager>.Instance.IsProductPurchased ("noadscoininfinity")) {
+		int playerCoin = GameManager.Instance.GetAmountCoins ();
+		if (PurchaseManager.Instance.IsProductPurchased ("coininfinity") || PurchaseManager.Instance.IsProductPurchased ("noadscoininfinity")) {
 			string mergePoos = merge(pooId);
-			TMonoSingleton<GameManager>.Instance.BuyPoo (mergePoos);
+			GameManager.Instance.BuyPoo (mergePoos);
 			return true;
 		}
 		if (playerCoin >= price) {				
-			TMonoSingleton<GameManager>.Instance.DecreaseCoin(price);
-			TMonoSingleton<GameManager>.Instance.SetGetCoin();
+			GameManager.Instance.DecreaseCoin(price);
+			GameManager.Instance.SetGetCoin();
 			string mergePoos = merge(pooId);
-			TMonoSingleton<GameManager>.Instance.BuyPoo (mergePoos);
+			GameManager.Instance.BuyPoo (mergePoos);
 			return true;
 		}
 
@@ -342,7 +342,7 @@ public class UIStore : UIBase
 
 	string merge(char pooId)
 	{
-		string havePoo = TMonoSingleton<GameManager>.Instance.HavePoo ();
+		string havePoo = GameManager.Instance.HavePoo ();
 		char[] array = havePoo.ToCharArray ();
 		int pos = int.Parse (pooId.ToString ());
 		array [pos] = pooId;
@@ -388,7 +388,7 @@ public class UIStore : UIBase
 		}
 
 		SetButtonImage ();
-		TMonoSingleton<UIManager>.Instance.uiCoin.SetCoins (0);
+		UIManager.Instance.uiCoin.SetCoins (0);
 		Debug.Log ("Purchase Success!! >> CoinInfinity");
 	}
 
@@ -400,8 +400,8 @@ public class UIStore : UIBase
 		}
 		
 		SetButtonImage ();
-		TMonoSingleton<UIManager>.Instance.uiCoin.SetCoins (0);
-		TMonoSingleton<DRABEROAdManager>.Instance.ActivateNoAds ();
+		UIManager.Instance.uiCoin.SetCoins (0);
+		DRABEROAdManager.Instance.ActivateNoAds ();
 		Debug.Log ("Purchase Success!! >> CoinInfinity + Noads");
 	}
 

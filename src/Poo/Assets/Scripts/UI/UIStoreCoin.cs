@@ -33,7 +33,7 @@ public class UIStoreCoin : MonoBehaviour
 		switch (id)
 		{
 		case 0:
-			if(TMonoSingleton<PurchaseManager>.Instance.IsNoAdsPurchased () || TMonoSingleton<PurchaseManager>.Instance.IsProductPurchased("noadscoininfinity"))
+			if(PurchaseManager.Instance.IsNoAdsPurchased () || PurchaseManager.Instance.IsProductPurchased("noadscoininfinity"))
 			{
 				ButtonInActive();				
 				SetImage(true, false, false, true);
@@ -44,7 +44,7 @@ public class UIStoreCoin : MonoBehaviour
 			}
 			break;
 		case 1:
-			if(TMonoSingleton<PurchaseManager>.Instance.IsProductPurchased("coininfinity") || TMonoSingleton<PurchaseManager>.Instance.IsProductPurchased("noadscoininfinity"))
+			if(PurchaseManager.Instance.IsProductPurchased("coininfinity") || PurchaseManager.Instance.IsProductPurchased("noadscoininfinity"))
 			{
 				ButtonInActive();				
 				SetImage(true, false, false, true);
@@ -55,7 +55,7 @@ public class UIStoreCoin : MonoBehaviour
 			}
 			break;
 		case 2:
-			if(TMonoSingleton<PurchaseManager>.Instance.IsNoAdsPurchased () || TMonoSingleton<PurchaseManager>.Instance.IsProductPurchased("coininfinity") || TMonoSingleton<PurchaseManager>.Instance.IsProductPurchased("noadscoininfinity"))
+			if(PurchaseManager.Instance.IsNoAdsPurchased () || PurchaseManager.Instance.IsProductPurchased("coininfinity") || PurchaseManager.Instance.IsProductPurchased("noadscoininfinity"))
 			{
 				ButtonInActive();				
 				SetImage(true, false, false, true);
@@ -66,7 +66,7 @@ public class UIStoreCoin : MonoBehaviour
 			}
 			break;
 		case 3:
-			if(TMonoSingleton<GameManager>.Instance.IsVideoAdTimeReady())
+			if(GameManager.Instance.IsVideoAdTimeReady())
 			{
 				Debug.Log("Ready");
 				ButtonActive();
@@ -79,7 +79,7 @@ public class UIStoreCoin : MonoBehaviour
 				SetImage(false, false, false, true);
 				NoticeTime();
 			}
-			if(!TMonoSingleton<DRABEROAdManager>.Instance.IsUnityAdsReady("rewardedVideoZone"))
+			if(!DRABEROAdManager.Instance.IsUnityAdsReady("rewardedVideoZone"))
 			{
 				Debug.Log("Not Ready");
 				ButtonInActive();
@@ -89,7 +89,7 @@ public class UIStoreCoin : MonoBehaviour
 			break;
 		}		
 		
-		TMonoSingleton<UIManager>.Instance.uiCoin.UpdateBtAddCoin ();		
+		UIManager.Instance.uiCoin.UpdateBtAddCoin ();		
 	}
 
 	void ButtonInActive()
@@ -132,7 +132,7 @@ public class UIStoreCoin : MonoBehaviour
 
 	void NoticeTime()
 	{
-		string playTime = TMonoSingleton<GameManager>.Instance.GetVideoAdTime();
+		string playTime = GameManager.Instance.GetVideoAdTime();
 		string[] times = playTime.Split('-');
 		int year = int.Parse(times[0]);
 		int month = int.Parse(times[1]);

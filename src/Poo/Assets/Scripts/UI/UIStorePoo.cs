@@ -26,7 +26,7 @@ public class UIStorePoo : MonoBehaviour
 	public void SetImagePoo()
 	{		
 		int id = int.Parse (gameObject.name);
-		string havePoo = TMonoSingleton<GameManager>.Instance.HavePoo ();
+		string havePoo = GameManager.Instance.HavePoo ();
 		int haveId = int.Parse(havePoo [id].ToString ());		
 
 		if (id == haveId) {			
