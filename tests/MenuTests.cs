@@ -1,4 +1,4 @@
-// Jobs 12-24 around the round, from the example's scene through GameMain and the managers.
+// Around the round, from the example's scene through GameMain and the managers: exit, pause, store, purchases, video, items, options, game services, ads, saving, sharing.
 using System;
 using System.Collections.Generic;
 using System.Linq;

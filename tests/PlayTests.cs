@@ -1,4 +1,4 @@
-// Jobs 5-11 and the characters' effects, from the example's scene through GameMain; items and enemies placed at the player.
+// Coins, items, enemies and the characters' effects, from the example's scene through GameMain; items and enemies placed at the player.
 using System.Collections.Generic;
 using System.Linq;
 using PelbeLor.Library;

@@ -1,4 +1,4 @@
-// Jobs 1-4 and 12 from the example's scene through GameMain: start, a round, steering, death and result, pause.
+// The round from the example's scene through GameMain: start, steering, death and result, pause.
 using System.Collections.Generic;
 using PelbeLor;
 using UnityEngine;
