@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PelbeLor.Library;
-using PelbeLor.Library.Unity;
 
 /// <summary>
 /// 비닐 봉지 생성 상자

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PelbeLor.Library;
-using PelbeLor.Library.Unity;
 
 public class Warning : MoveBase, PelbeLor.Library.IObjectPool
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using PelbeLor.Library.Unity;
 using UnityEngine.Advertisements;
 
 namespace PelbeLor {

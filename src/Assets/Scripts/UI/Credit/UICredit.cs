@@ -1,5 +1,4 @@
 using UnityEngine;
-using PelbeLor.Library.Unity;
 
 public class UICredit : UIBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PelbeLor.Library.Unity;
 using PelbeLor;
 
 public class UICoin : UIBase {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PelbeLor;
-using PelbeLor.Library.Unity;
 using UnityEngine.Advertisements;
 
 public class UIStore : UIBase 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PelbeLor;
-using PelbeLor.Library.Unity;
 
 public class UIStoreCoin : MonoBehaviour
 {
